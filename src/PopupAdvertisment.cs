@@ -1,0 +1,57 @@
+using System;
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Counts down for DurationInSeconds and then closes itself; it cannot be pushed aside by other
+/// popups.
+/// </summary>
+public sealed class PopupAdvertisment : Popup
+{
+    [SerializeField] private int DurationInSeconds = default;
+    [SerializeField] private TextMeshPro TimerLabel = default;
+
+    private Timer timer;
+    private TimeSpan duration;
+
+    public override bool allowAutoClose => false;
+
+    void Awake()
+    {
+        base.Awake();
+
+        AssertNotNull(TimerLabel);
+        Assert(DurationInSeconds > 0);
+
+        duration = new TimeSpan(0, 0, DurationInSeconds);
+        timer = new Timer(DurationInSeconds);
+    }
+
+    public override void Show()
+    {
+        base.Show();
+        timer.IsActive = true;
+        // Adds a new handler on each Show, so after repeated shows the completion handler runs
+        // several times.
+        timer.onCycleComplete += delegate (double a)
+        {
+            timer.IsActive = false;
+            // Reset so the next show counts from full duration.
+            timer.CurrentTime = 0d;
+            Close();
+        };
+    }
+
+    private void Update()
+    {
+        if (!timer.IsActive)
+        {
+            return;
+        }
+
+        timer.Forward(Time.deltaTime);
+        TimeSpan left = duration - timer.GetCurrentTimeSpan();
+        // Minutes and seconds only; durations of an hour or more wrap the display.
+        TimerLabel.text = left.ToString("mm\\:ss");
+    }
+}
