@@ -49,8 +49,8 @@ public class ItemInventory : Singleton<ItemInventory>, ISaveable<ItemInventoryMo
     {
         int key = item.GetHashCode();
         // Callers must own at least one of the item before removing it.
-        Assert(model.items.ContainsKey(key));
-        Assert(model.items[key] >= 1);
+        GameBehavior.Assert(model.items.ContainsKey(key));
+        GameBehavior.Assert(model.items[key] >= 1);
 
         model.items[key]--;
         // Listeners are notified with the count before a zero entry is removed, so they see 0 and

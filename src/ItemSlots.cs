@@ -64,7 +64,8 @@ public class ItemSlots : ISaveable<ItemSlotsModel>{
 		// slot.
 		UpdateLockedSlots(SceneSingleton<SealManager>.Instance.unlockedItemSlots);
 		SaveHelper.Save<ItemSlotsModel>(this);
-		onAddRemoveItem();
+		// A slot that locks while loading hands back its item before anyone has subscribed.
+		onAddRemoveItem?.Invoke();
 	}
 
 	private void UpdateLockedSlots(int unlockedSlots)

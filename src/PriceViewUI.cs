@@ -16,8 +16,7 @@ public class PriceViewUI : GameBehavior
     private string overrideText = string.Empty;
 
     /// <summary>
-    /// Unlike PriceView, this does not fill the label here. The price appears only after the first
-    /// price change event.
+    /// Like PriceView, the label is filled immediately and again on every price change.
     /// </summary>
     public void Initialize(IBuyable buyable)
     {
@@ -27,6 +26,7 @@ public class PriceViewUI : GameBehavior
         CurrencySpriteImage.sprite = icon;
 
         buyable.onPriceChanged += EventWrapper.MakeSilencable(OnPriceChanged);
+        OnPriceChanged();
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ public class RequirementInventory : Requirement {
 	}
 
 	public override void Sacrifice() {
-		Assert(Singleton<PlayerInventory>.Instance.CanAfford(ResourceToReach));
+		GameBehavior.Assert(Singleton<PlayerInventory>.Instance.CanAfford(ResourceToReach));
 		Singleton<PlayerInventory>.Instance.SubtractResource(ResourceToReach);
 	}
 

@@ -100,13 +100,13 @@ public class RequirementMultiRequirement : Requirement
     public override Sprite GetIconSmall()
     {
         // This composite has no icons of its own; asking for one is a usage error.
-        Assert(false);
+        GameBehavior.Assert(false);
         return null;
     }
 
     public override Sprite GetIconLarge()
     {
-        Assert(false);
+        GameBehavior.Assert(false);
         return null;
     }
 

@@ -174,7 +174,7 @@ public class SpriteButton : GameBehavior,
 	/// <summary>
 	/// A null argument keeps the current sprite, so a caller can change a single state.
 	/// </summary>
-	public void SetSprites(Sprite enabledSprite, Sprite pressedSprite, Sprite disabledSprite, Sprite lockedSprite) {
+	public void SetSprites(Sprite enabledSprite, Sprite pressedSprite = null, Sprite disabledSprite = null, Sprite lockedSprite = null) {
 		AssertNotNull(TargetSpriteRenderer, "error: No target sprite renderer on holdable button defined");
 		if(enabledSprite) {
 			this.enabledSprite = enabledSprite;

@@ -194,10 +194,6 @@ public class TutorialManager : SceneSingleton<TutorialManager>, ISaveable<Tutori
 		// guided flow.
 		SceneSingleton<PopupManager>.Instance.DisablePopups();
 		SceneSingleton<DragController>.Instance.IsEnabled = false;
-		
-		// Started before the view exists, so a hide condition already met can destroy a view that
-		// is still null.
-		config.HideCondition.Initialize();
 
 		// Mark the current step as true
 		Assert(triggeringTutorialStep != TutorialStepEnum.COUNT);
@@ -211,6 +207,9 @@ public class TutorialManager : SceneSingleton<TutorialManager>, ISaveable<Tutori
 		currentScreenView = UnityEngine.Object.Instantiate(config.TutorialScreenPrefab, transform);
 		currentScreenView.Initialize(config);
 		currentScreenView.Show();
+
+		// Started once the view exists, so a hide condition already met destroys the shown view.
+		config.HideCondition.Initialize();
 	}
 
 	/// <summary>

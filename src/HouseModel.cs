@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class HouseModel : SaveableModel
+{
+	public uint level;
+}

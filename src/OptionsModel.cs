@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class OptionsModel : SaveableModel
+{
+	public bool musicEnabled = true;
+}

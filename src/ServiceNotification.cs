@@ -1,0 +1,9 @@
+/// <summary>
+/// Loaded and initialized last when the game starts; it has nothing to notify yet.
+/// </summary>
+public class ServiceNotification : Singleton<ServiceNotification>
+{
+	public void LoadAndInitialize()
+	{
+	}
+}
