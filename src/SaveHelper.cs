@@ -79,7 +79,7 @@ public static class SaveHelper
 			for (Type type = objectType; type != null && type != typeof(object); type = type.BaseType)
 			{
 				members.AddRange(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(field => (field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsNotSerialized));
+					.Where(field => (field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsDefined(typeof(NonSerializedAttribute))));
 			}
 			return members;
 		}
