@@ -78,6 +78,11 @@ public sealed class Session : IDisposable
 
 	public static PlayerInventory Inventory => PlayerInventory.Instance;
 
+	public static Generator Generator(string name)
+	{
+		return Array.Find(UnityEngine.Object.FindObjectsOfType<Generator>(), generator => generator.Name == name);
+	}
+
 	public void Dispose()
 	{
 		Host.Stop();
