@@ -63,7 +63,7 @@ public sealed class Session : IDisposable
 	/// </summary>
 	public string Text(string path)
 	{
-		return Host.Find(path).GetComponent<TMPro.TextMeshPro>().text;
+		return Host.Find(path).GetComponent<TMPro.TMP_Text>().text;
 	}
 
 	public bool Visible(string path)
