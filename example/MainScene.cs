@@ -39,8 +39,8 @@ public static class MainScene
 	private static void BuildBackground()
 	{
 		GameObject parallax = Object("Parallax");
-		Renderer("Mountains", parallax.transform, "Mountains").sprite = Sprite("Mountains", 2000, 1280);
-		Renderer("Clouds", parallax.transform, "Clouds").sprite = Sprite("Clouds", 1600, 1280);
+		Renderer("Mountains", parallax.transform, null).sprite = Sprite("Mountains", 2000, 1280);
+		Renderer("Clouds", parallax.transform, null).sprite = Sprite("Clouds", 1600, 1280);
 		parallax.AddComponent<ParallaxBackground>();
 
 		GameObject bat = Renderer("Bat", null, "Bat").gameObject;

@@ -28,5 +28,6 @@ public class StartTests
 		Assert.True(GameMaster.Instance.isInitialized);
 		Assert.Contains("Welcome, Master!", session.Show("Tutorial"));
 		Assert.Equal("Minion", session.Text("MinionName"));
+		Assert.Contains(SingletonManager.singletons, singleton => singleton is ServiceNotification);
 	}
 }
