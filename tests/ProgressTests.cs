@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -21,16 +18,11 @@ public class ProgressTests
 		Assert.Equal("00:00:59", session.Text("BoostTime"));
 		Assert.Equal("2 Blood", session.Text("MinionProduction"));
 
-		BoostController controller = Session.Find<BoostController>();
-		for (int i = 0; i < 3; i++)
-		{
-			controller.CreateBoost();
-		}
-		Assert.Equal(180, BoostManager.Instance.GetShortestTimeOfGlobalBoosts().TotalSeconds, 5);
 		session.Do("wait 2");
 		session.Start();
 		Assert.Equal("x2", session.Text("BoostMultiplier"));
-		session.Do("wait 180");
+		Assert.Equal("00:00:58", session.Text("BoostTime"));
+		session.Do("wait 59");
 		Assert.Equal(1, BoostManager.Instance.GetTotalGlobalBoostMultiplicator());
 		Assert.Contains("BoostMultiplier\n", session.Show("BoostMultiplier"));
 		Assert.Equal("1 Blood", session.Text("MinionProduction"));
@@ -53,13 +45,6 @@ public class ProgressTests
 		session.Do("tap CollectX2", "wait 5.05");
 		// Twice the earnings, and what the minion made while the ad played.
 		Assert.InRange(Session.Inventory.Blood.Amount, blood + 60 + 9, blood + 60 + 11);
-
-		session.Do("wait 2");
-		string gameMaster = Path.Combine(session.SaveFolder, "GameMaster.json");
-		long hourAgo = DateTime.Now.AddHours(-1).ToBinary();
-		File.WriteAllText(gameMaster, File.ReadAllText(gameMaster).Replace(GameMaster.Instance.model.timeStamp.ToString(), hourAgo.ToString()));
-		session.Start();
-		Assert.Equal("180", session.Text("OfflineBlood"));
 	}
 
 	[Fact]

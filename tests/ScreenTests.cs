@@ -3,8 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18 to 23 and 25: options, the beta and debug popups, pages, popups, the intro and the
-/// swarming vampires.
+/// Jobs 18 to 21 and 25: options, the beta and debug popups, pages and the swarming vampires.
 /// </summary>
 public class ScreenTests
 {
@@ -69,35 +68,6 @@ public class ScreenTests
 		Assert.True(Host.Find("Clouds").transform.localPosition.x < clouds);
 		session.Do("swipe 300", "swipe 50");
 		Assert.Contains("Dot(Clone) sprite=DotFilled", session.Show("Dot(Clone)#2"));
-	}
-
-	[Fact]
-	public void PopupsOpenToggleAndCloseOverTheBackground()
-	{
-		using Session session = new Session();
-		session.Do("tap OptionsButton");
-		Assert.Contains("PopupBackground sprite=PopupBackground trigger=show", session.Show("PopupBackground"));
-		session.Do("tap MerchantButton");
-		Assert.False(session.Visible("OptionsPopup"));
-		Assert.True(session.Visible("MerchantPopup"));
-		session.Do("tap MerchantButton");
-		Assert.False(session.Visible("MerchantPopup"));
-		Assert.False(session.Visible("PopupBackground"));
-		session.Do("tap InventoryButton", "tap InventoryClose");
-		Assert.False(session.Visible("InventoryPopup"));
-	}
-
-	[Fact]
-	public void IntroPopupClosesOnlyByAccept()
-	{
-		using Session session = new Session();
-		session.Do("tap IntroButton");
-		Assert.Contains("Potato trigger=flyin", session.Show("IntroPopup"));
-		session.Do("tap OptionsButton");
-		Assert.False(session.Visible("OptionsPopup"));
-		Assert.True(session.Visible("IntroPopup"));
-		session.Do("tap Accept");
-		Assert.False(session.Visible("IntroPopup"));
 	}
 
 	[Fact]

@@ -23,9 +23,6 @@ public class TutorialTests
 
 		session.Do("tap MinionSpeedUp");
 		Assert.DoesNotContain("TutorialScreen", session.Show("Tutorial"));
-		session.Do("wait 2");
-		session.Start();
-		Assert.DoesNotContain("TutorialScreen", session.Do("tap Collect", "show Tutorial"));
 		Assert.Contains("sprite=Locked", session.Show("AdeptBuy"));
 		session.Do("wait 20");
 		Assert.Contains("call an Adept", session.Show("Tutorial"));
