@@ -89,6 +89,18 @@ public class ScreenRuleTests
 	}
 
 	[Fact]
+	public void ScreenWhoseHideConditionIsAlreadyMetClosesAtOnce()
+	{
+		using Session session = new Session(tutorialFinished: false);
+		File.WriteAllText(Path.Combine(session.SaveFolder, "Tutorial.json"), "{\"currentScreen\":4,\"isChangeResistant\":true}");
+		session.Start();
+		Session.Generator("Adept").Buy();
+		Session.Inventory.AddResource(new Resource(ResourceType.BLOOD, 200));
+		Assert.Contains("Swipe left to see the crypt.", session.Show("Tutorial"));
+		Assert.Equal(5, TutorialManager.Instance.model.currentScreen);
+	}
+
+	[Fact]
 	public void FinishedTutorialIsNotReplayedAndCountsEveryStepDone()
 	{
 		using Session session = new Session(tutorialFinished: false);

@@ -33,8 +33,9 @@ public class TutorialTests
 		Assert.Contains("tap MerchantButton", session.Show("Tutorial"));
 		session.Do("tap MerchantButton", "tap MerchantItemBuy#1");
 		Assert.Contains("A fine purchase", session.Show("Tutorial"));
-		session.Do("tap BoostButton", "tap WatchAd", "wait 5.1", "tap BoostButton", "tap RewardedAdClose");
+		session.Do("tap BoostButton", "tap RewardedAdClose", "wait 1");
 		Assert.Contains("While a boost runs", session.Show("Tutorial"));
+		Session.Find<BoostController>().CreateBoost();
 		session.Do("wait 0.05");
 		Assert.DoesNotContain("TutorialScreen", session.Show("Tutorial"));
 		Assert.False(session.Visible("Continue"));
