@@ -212,10 +212,13 @@ namespace UnityEngine
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
+		/// <summary>
+		/// Rotations are kept as set and not combined with the parent's.
+		/// </summary>
 		public Quaternion rotation
 		{
-			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
-			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+			get { return localRotation; }
+			set { localRotation = value; }
 		}
 
 		public Transform parent
@@ -237,20 +240,18 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// worldPositionStays keeps the world position and rotation; otherwise the local values are
-		/// kept. Moving an object under a prefab makes it part of the prefab; moving an inactive one
-		/// under an active parent wakes it.
+		/// worldPositionStays keeps the world position; otherwise the local position is kept.
+		/// Moving an object under a prefab makes it part of the prefab; moving an inactive one under
+		/// an active parent wakes it.
 		/// </summary>
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			Vector3 worldPosition = position;
-			Quaternion worldRotation = rotation;
 			bool wasActive = gameObject.activeInHierarchy;
 			Attach(parent);
 			if (worldPositionStays)
 			{
 				position = worldPosition;
-				rotation = worldRotation;
 			}
 			if (parent != null && !parent.gameObject.inScene && gameObject.inScene)
 			{
@@ -277,7 +278,7 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulers)
 		{
-			localRotation = localRotation * Quaternion.Euler(eulers);
+			localRotation = Quaternion.Euler(localRotation.eulerAngles + eulers);
 		}
 
 		internal Vector3 lossyScale

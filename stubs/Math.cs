@@ -126,50 +126,22 @@ namespace UnityEngine
 
 	}
 
+	/// <summary>
+	/// A rotation kept as the Euler angles it was made from; nothing is drawn, so it is never
+	/// applied.
+	/// </summary>
 	public struct Quaternion
 	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
+		public Vector3 eulerAngles;
 
-		public Quaternion(float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
+		public static Quaternion identity => new Quaternion();
 
-		public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
-
-		/// <summary>
-		/// Rotation by the given degrees: about z first, then x, then y.
-		/// </summary>
 		public static Quaternion Euler(float x, float y, float z)
 		{
-			return Axis(0f, 1f, 0f, y) * Axis(1f, 0f, 0f, x) * Axis(0f, 0f, 1f, z);
+			return new Quaternion { eulerAngles = new Vector3(x, y, z) };
 		}
 
 		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
-
-		internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-
-		private static Quaternion Axis(float ax, float ay, float az, float degrees)
-		{
-			double half = degrees * Math.PI / 360.0;
-			float s = (float)Math.Sin(half);
-			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
-		}
-
-		public static Quaternion operator *(Quaternion a, Quaternion b)
-		{
-			return new Quaternion(
-				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-				a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
-				a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
-				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-		}
 	}
 
 	public struct Matrix4x4
