@@ -80,11 +80,18 @@ public class Generator : GameBehavior, IBuyable, ISaveable<GeneratorModel>
 	{
 		_model = SaveHelper.Load(this);
 		_model.isUnlocked |= StartUnlocked;
-		itemSlots = new ItemSlots(Name);
-		itemSlots.onAddRemoveItem += UpdateTickRate;
-
 		productionTimer.CurrentTime = _model.productionTime;
 		productionTimer.IsActive = !isLocked;
+		SceneSingleton<SealManager>.Instance.isInitialized.onInitialize += InitializeItemSlots;
+	}
+
+	/// <summary>
+	/// The claimed seals unlock item slots, so the slots are made once the seals are loaded.
+	/// </summary>
+	private void InitializeItemSlots(bool sealsInitialized)
+	{
+		itemSlots = new ItemSlots(Name);
+		itemSlots.onAddRemoveItem += UpdateTickRate;
 		UpdateTickRate();
 		onInitialized?.Invoke();
 	}

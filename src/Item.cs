@@ -70,7 +70,7 @@ public class Item : ScriptableObject, IBuyable
     private void CalculateHashCode()
     {
         hashCode = 890389916;
-        hashCode = hashCode * 1521134295 + EqualityComparer<string>.Default.GetHashCode(Name);
+        hashCode = hashCode * 1521134295 + StringHelper.GetStableHashCode(Name);
         // A result of 0 would look uncomputed and be rebuilt on every call, so it is mapped to 1.
         if (hashCode == 0) { hashCode = 1; }
     }

@@ -20,7 +20,7 @@ public class ItemViewMerchant : GameBehavior {
 
 		PropertyLabel.text = item.GetPropertyDescription();
 		Icon.sprite = item.Icon;
-		// InventoryLabel is written only when the inventory reports a change for this item.
+		InventoryLabel.text = Singleton<ItemInventory>.Instance.GetNumberOfItems(item).ToString();
 		Singleton<ItemInventory>.Instance.onItemAddRemove += OnInventoryItemAddRemove;
 		this.BuyButton.Initialize(item);
 	}

@@ -70,7 +70,7 @@ public class Mission : ScriptableObject {
     private void CalculateHashCode() {
         hashCode = 890389916;
         // In C# this multiplication wraps on overflow unless a checked context is used.
-        hashCode = hashCode * 1521134295 + EqualityComparer<string>.Default.GetHashCode(Description);
+        hashCode = hashCode * 1521134295 + StringHelper.GetStableHashCode(Description);
         if (hashCode == 0) {
             hashCode = 1;
         }

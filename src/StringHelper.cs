@@ -46,6 +46,20 @@ public static class StringHelper
 		return "<color=" + colorString + ">" + text + "</color>";
 	}
 
+	/// <summary>
+	/// A hash of the text's characters that is the same in every run, unlike string.GetHashCode,
+	/// so it can key saved data.
+	/// </summary>
+	public static int GetStableHashCode(string text)
+	{
+		int hash = 0;
+		foreach (char character in text)
+		{
+			hash = hash * 31 + character;
+		}
+		return hash;
+	}
+
 	public static string GetIcon(string iconName)
 	{
 		return "<sprite name=\"" + iconName + "\">";

@@ -48,26 +48,32 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void EverySystemComesBackAsItWasOnTheNextStart()
+	public void EverySystemComesBackAsItWasInANewProcess()
 	{
 		using Session session = new Session();
-		Session.Inventory.AddResource(new Resource(ResourceType.BLOOD, 200));
-		session.Do("tap MinionBuy", "tap MinionSpeedUp", "tap AdeptBuy", "tap Building", "tap CapacityBuy", "tap MerchantButton", "tap MerchantItemBuy#2",
-			"tap MerchantClose", "tap MinionItem1", "tap CompactEquip", "tap InventoryItemButton", "tap AchievementButton", "tap AchievementClaim#2", "wait 2");
-		double blood = Session.Inventory.Blood.Amount;
-		session.Start();
+		Session.Inventory.AddResource(new Resource(ResourceType.BLOOD, 700));
+		session.Do("tap MinionBuy", "tap MinionSpeedUp", "tap AdeptBuy", "tap Building", "tap CapacityBuy",
+			"tap SealButton1", "tap SealUnlock", "tap MissionCompleteCollect", "wait 5", "tap GenericClose",
+			"tap MerchantButton", "tap MerchantItemBuy#1", "tap MerchantItemBuy#2", "tap MerchantClose",
+			"tap MinionItem2", "tap CompactEquip", "tap InventoryItemButton#1", "tap AchievementButton", "tap AchievementClaim#2",
+			"tap AchievementClose", "tap BoostButton", "tap WatchAd", "wait 5.1", "wait 2");
 
-		Generator minion = Session.Generator("Minion");
-		Assert.Equal(1, minion.totalProducers);
-		Assert.Equal(1, minion.currentLevel);
-		Assert.Equal("Amulet", minion.itemSlots[0].equipedItem.Name);
-		Assert.False(Session.Generator("Adept").isLocked);
-		Assert.Equal(1u, Session.Find<House>().Level);
-		Assert.InRange(Session.Inventory.Blood.Amount, blood - 2, blood);
-		Assert.Equal(850, Session.Inventory.Influence.Amount);
-		Assert.True(MissionManager.Instance.GetMissions()[1].rewardClaimed);
-		Assert.Equal(1, ItemInventory.Instance.GetNumberOfItems(minion.itemSlots[0].equipedItem));
-		session.Do("tap Collect", "tap MerchantButton");
-		Assert.Equal("225", session.Text("MerchantItemPriceLabel#2"));
+		string output = session.Restart("wait 1", "tap Collect", "show MinionView", "show AdeptBuy", "show Crypt", "show Inventory", "show GlobalBoost",
+			"tap Building", "show CapacityLabel", "tap InventoryButton", "show InventoryItemCount", "tap InventoryClose",
+			"tap MerchantButton", "show MerchantRows", "tap MerchantClose", "tap AchievementButton", "show AchievementList");
+		Assert.DoesNotContain("error", output);
+		Assert.Contains("MinionCount \"1\"", output);
+		Assert.Contains("MinionSpeedUpPrice \"100\"", output);
+		Assert.Contains("MinionItem2Icon sprite=RingSmall", output);
+		Assert.Contains("AdeptBuy sprite=Frame\n", output);
+		Assert.Contains("SealButton2 sprite=Seal2", output);
+		Assert.Contains("Influence \"1.25 K\"", output);
+		Assert.Contains("BoostMultiplier \"x2\"", output);
+		Assert.Contains("Used Coffins: 0 / 20", output);
+		Assert.Contains("InventoryItemCount \"x2\"", output);
+		Assert.Contains("MerchantItemOwned \"0\"", output);
+		Assert.Contains("MerchantItemOwned \"2\"", output);
+		Assert.Contains("MerchantItemPriceLabel \"225\"", output);
+		Assert.Equal(4, output.Split("Achievement(Clone)").Length - 1);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -37,6 +38,24 @@ public sealed class Session : IDisposable
 		Program.RegisterScenes();
 		Host.Start(scene, SaveFolder, output);
 		Host.Frame();
+	}
+
+	/// <summary>
+	/// A new start of the program in a new process: the example on the same saves, with the commands
+	/// on its standard input; returns what it printed.
+	/// </summary>
+	public string Restart(params string[] commands)
+	{
+		Host.Stop();
+		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+		start.ArgumentList.Add(SaveFolder);
+		using Process process = Process.Start(start);
+		process.StandardInput.Write(string.Join("\n", commands) + "\n");
+		process.StandardInput.Close();
+		string printed = process.StandardOutput.ReadToEnd();
+		process.WaitForExit();
+		return printed;
 	}
 
 	/// <summary>
