@@ -78,7 +78,7 @@ public static class MainScene
 
 		Generator minion = MakeGenerator(panel.transform, "Minion", 100, ResourceType.BLOOD, 1, 0.5f, true, Blood(0), Blood(10));
 		Generator adept = MakeGenerator(panel.transform, "Adept", -50, ResourceType.BLOOD, 10, 2f, false, Blood(50), Blood(100));
-		Generator duke = MakeGenerator(panel.transform, "Duke", -200, ResourceType.INFLUENCE, 5, 3f, false, Blood(100), Influence(100));
+		Generator duke = MakeGenerator(panel.transform, "Duke", -200, ResourceType.INFLUENCE, 5, 3f, false, Influence(100), Influence(100));
 		Generator prince = MakeGenerator(panel.transform, "Prince", -350, ResourceType.BLOOD, 0.1, 5f, false, Influence(500), Influence(500));
 		prince.GeneratorToProduce = minion;
 		return new[] { minion, adept, duke, prince };

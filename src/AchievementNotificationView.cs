@@ -16,8 +16,7 @@ public class AchievementNotificationView : GameBehavior {
 	}
 
 	/// <summary>
-	/// Runs on every completion change that MissionManager reports, including a change back to
-	/// incomplete.
+	/// Runs when MissionManager reports that a mission became complete.
 	/// </summary>
 	void OnMissionComplete(Mission mission) {
 		MissionDescriptionLabel.text = mission.Description;

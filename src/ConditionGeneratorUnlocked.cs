@@ -6,10 +6,12 @@ public class ConditionGeneratorUnlocked: ConditionGenerator
 	public override void Initialize()
 	{
 		base.Initialize();
-
-		// Unlike the hide variant, an already unlocked generator is not checked here and waits for
-		// an unlock event.
 		generatorInScene.onUnlock += ConditionChanged;
+
+		if(!generatorInScene.isLocked)
+		{
+			ConditionChanged();
+		}
 	}
 
 	protected override void ConditionChanged()

@@ -163,7 +163,7 @@ public class Generator : GameBehavior, IBuyable, ISaveable<GeneratorModel>
 
 	public void RemoveProducers(double amount)
 	{
-		_model.totalProducers = Math.Max(0, _model.totalProducers - amount);
+		_model.totalProducers -= amount;
 		onAddRemoveProducers?.Invoke();
 		onPriceChanged?.Invoke();
 	}
@@ -227,7 +227,8 @@ public class Generator : GameBehavior, IBuyable, ISaveable<GeneratorModel>
 	/// </summary>
 	public override bool Equals(object other)
 	{
-		return other is Generator generator && Name == generator.Name;
+		Generator generator = other as Generator;
+		return generator != null && Name == generator.Name;
 	}
 
 	public override int GetHashCode()

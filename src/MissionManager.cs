@@ -53,10 +53,9 @@ public class MissionManager : SceneSingleton<MissionManager>, ISaveable<MissionM
 			Mission mission = Missions[id];
 			if (!mission.rewardClaimed) {
 				mission.Start();
-				// Runs on any change of isCompleted, including a change to false, and saves each
-				// time.
+				// Reports only a change to complete, and saves on every change.
 				mission.isCompleted.onChange += (bool isCompleted) => {
-					if (onMissionComplete != null) { onMissionComplete(mission); }
+					if (isCompleted && onMissionComplete != null) { onMissionComplete(mission); }
 					Save(mission);
 				};
 				mission.onRewardClaimed += () => {

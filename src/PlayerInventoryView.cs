@@ -16,7 +16,8 @@ public class PlayerInventoryView : SceneSingleton<PlayerInventoryView>
 	[SerializeField] private TextMeshPro BloodLabel = default;
 	[SerializeField] private TextMeshPro InfluenceLabel = default;
 
-	private Dictionary<ParticleSystem, (ResourceType type, Action onParticleArrived)> particleAttractors = new Dictionary<ParticleSystem, (ResourceType, Action)>();
+	private Dictionary<ParticleSystem, ResourceType> particleAttractorTypes = new Dictionary<ParticleSystem, ResourceType>();
+	private Dictionary<ParticleSystem, Action> particleAttractorCallbacks = new Dictionary<ParticleSystem, Action>();
 	private ParticleSystem.Particle[] particles = new ParticleSystem.Particle[cMaxParticles];
 
 	private void Awake()
@@ -31,19 +32,21 @@ public class PlayerInventoryView : SceneSingleton<PlayerInventoryView>
 	/// </summary>
 	public void SetParticleAttractorParticleSystem(ResourceType type, ParticleSystem particleSystem, Action onParticleArrived)
 	{
-		particleAttractors[particleSystem] = (type, onParticleArrived);
+		particleAttractorTypes[particleSystem] = type;
+		particleAttractorCallbacks[particleSystem] = onParticleArrived;
 	}
 
 	private void Update()
 	{
-		foreach (ParticleSystem system in particleAttractors.Keys.ToList())
+		foreach (ParticleSystem system in particleAttractorTypes.Keys.ToList())
 		{
 			if (system == null)
 			{
-				particleAttractors.Remove(system);
+				particleAttractorTypes.Remove(system);
+				particleAttractorCallbacks.Remove(system);
 				continue;
 			}
-			AttractParticles(system, particleAttractors[system].type, particleAttractors[system].onParticleArrived);
+			AttractParticles(system, particleAttractorTypes[system], particleAttractorCallbacks[system]);
 		}
 	}
 

@@ -52,5 +52,6 @@ public sealed class PopupItemInventory : Popup {
     public override void ExecuteHide()
     {
         base.ExecuteHide();
+        selectionCallback = null;
     }
 }

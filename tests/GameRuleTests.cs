@@ -8,8 +8,8 @@ using static SceneKit;
 
 /// <summary>
 /// The rules of the game's systems in the Main scene: item slot totals and locks, SaveHelper's
-/// wipe and round trip, boost stacking and the global multiplier, multi-requirements and the
-/// offline earnings' cap and share.
+/// wipe and round trip, boost stacking and the global multiplier, multi-requirements, missions
+/// reported once complete, and the offline earnings' cap and share.
 /// </summary>
 public class GameRuleTests
 {
@@ -34,7 +34,7 @@ public class GameRuleTests
 	}
 
 	[Fact]
-	public void LockingASlotHandsItsItemBackToTheInventory()
+	public void SavedSlotsComeBackAndARelockedSlotHandsItsItemBack()
 	{
 		using Session session = new Session();
 		ItemSlots slots = Generator("Minion").itemSlots;
@@ -45,7 +45,13 @@ public class GameRuleTests
 		slots[0].SetItem(Owned("Crown"));
 		Assert.False(slots[1].isLocked.value);
 		Assert.True(slots[1].SetItem(ring));
+
+		session.Start();
+		slots = Generator("Minion").itemSlots;
+		ring = Item("Ring");
+		Assert.Equal(ring, slots[1].equipedItem);
 		Assert.Equal(0, ItemInventory.Instance.GetNumberOfItems(ring));
+		Assert.Equal(2f, slots.totalProperties.ProductionMultiplicator);
 
 		slots[0].RemoveItem();
 		Assert.True(slots[1].isLocked.value);
@@ -67,25 +73,6 @@ public class GameRuleTests
 		SaveHelper.WipeAllSaves();
 		string[] kept = Directory.GetFiles(session.SaveFolder).Select(Path.GetFileName).OrderBy(name => name).ToArray();
 		Assert.Equal(new[] { "ItemInventory.json", "MinionItemSlots.json", "Options.json", "Tutorial.json" }, kept);
-	}
-
-	[Fact]
-	public void SavedItemSlotComesBackWithItsItemAndItsLockListener()
-	{
-		using Session session = new Session();
-		Generator("Minion").itemSlots[0].SetItem(Owned("Ring"));
-
-		session.Start();
-		Item ring = Item("Ring");
-		ItemSlots slots = Generator("Minion").itemSlots;
-		Assert.Equal(ring, slots[0].equipedItem);
-		Assert.Equal(0, ItemInventory.Instance.GetNumberOfItems(ring));
-		Assert.True(slots[1].isLocked.value);
-		Assert.Equal(2f, slots.totalProperties.ProductionMultiplicator);
-
-		SealManager.Instance.unlockedItemSlots.Assign(0);
-		Assert.Null(slots[0].equipedItem);
-		Assert.Equal(1, ItemInventory.Instance.GetNumberOfItems(ring));
 	}
 
 	[Fact]
@@ -160,6 +147,19 @@ public class GameRuleTests
 		Assert.Equal(1f, requirement.progress.value, 5);
 		Assert.True(requirement.isCompleted.value);
 		requirement.End();
+	}
+
+	[Fact]
+	public void MissionIsReportedOnlyWhenItBecomesComplete()
+	{
+		using Session session = new Session();
+		Session.Inventory.AddResource(new Resource(ResourceType.BLOOD, 950));
+		Assert.Contains("mission_completed missionNumber=2", session.Do("tap AdeptBuy"));
+		Assert.True(MissionManager.Instance.GetMissions()[4].isCompleted);
+
+		Assert.DoesNotContain("mission_completed", session.Do("tap MinionBuy"));
+		Assert.False(MissionManager.Instance.GetMissions()[4].isCompleted);
+		Assert.Equal("Unlock <uppercase>Adept</uppercase>", session.Text("AchievementNoticeText"));
 	}
 
 	[Fact]

@@ -28,7 +28,8 @@ public class ItemTests
 		session.Do("tap InventoryButton");
 		Assert.Contains("\"Visit the merchant to buy items!\"", session.Show("InventoryMerchantPrompt"));
 
-		session.Do("tap InventoryClose", "tap MerchantButton", "tap MerchantItemBuy#1", "tap MerchantItemBuy#1", "tap InventoryButton");
+		session.Do("tap InventoryClose", "tap MerchantButton", "tap MerchantItemBuy#1", "tap MerchantItemBuy#1", "tap MerchantClose",
+			"tap MinionItem1", "tap CompactEquip", "tap InventoryClose", "tap InventoryButton");
 		Assert.DoesNotContain("Visit", session.Show("InventoryMerchantPrompt"));
 		Assert.Equal("x2", session.Text("InventoryItemCount"));
 		session.Do("tap InventoryItemButton");

@@ -89,7 +89,7 @@ public class ScreenRuleTests
 	}
 
 	[Fact]
-	public void ScreenWhoseHideConditionIsAlreadyMetClosesAtOnce()
+	public void ConditionsAlreadyMetCloseOrShowTheirScreenAtOnce()
 	{
 		using Session session = new Session(tutorialFinished: false);
 		File.WriteAllText(Path.Combine(session.SaveFolder, "Tutorial.json"), "{\"currentScreen\":4,\"isChangeResistant\":true}");
@@ -98,6 +98,9 @@ public class ScreenRuleTests
 		Session.Inventory.AddResource(new Resource(ResourceType.BLOOD, 200));
 		Assert.Contains("Swipe left to see the crypt.", session.Show("Tutorial"));
 		Assert.Equal(5, TutorialManager.Instance.model.currentScreen);
+
+		session.Do("tap DukeBuy", "swipe -300");
+		Assert.Contains("tap MerchantButton", session.Show("Tutorial"));
 	}
 
 	[Fact]

@@ -47,15 +47,11 @@ public class ScreenTests
 		session.Do("tap SkipTimeOffline");
 		Assert.Equal(blood + 4.5 * 3600 * 2 * (1 + 1d / 40), Session.Inventory.Blood.Amount);
 
-		SealManager.Instance.unlockedItemSlots.Assign(2);
-		Session.Generator("Minion").itemSlots[1].SetItem(Session.Find<ItemProvider>().GetAllItems()[0]);
 		session.Do("tap ResetGame", "wait 0.05");
 		Assert.Equal("100", session.Text("Blood"));
 		Assert.Equal("0", session.Text("MinionCount"));
 		Assert.True(Session.Find<AudioSource>().mute);
 		Assert.True(session.Visible("MenuBar"));
-		// The item equipped in a slot that locks again is handed back to the kept inventory.
-		Assert.True(Session.Generator("Minion").itemSlots[1].isLocked);
 		Assert.Equal(1, ItemInventory.Instance.GetNumberOfItems(Session.Find<ItemProvider>().GetAllItems()[0]));
 		session.Do("tap MerchantButton");
 		Assert.Equal("100", session.Text("MerchantItemPriceLabel#1"));

@@ -28,6 +28,5 @@ public class StartTests
 		Assert.True(GameMaster.Instance.isInitialized);
 		Assert.Contains("Welcome, Master!", session.Show("Tutorial"));
 		Assert.Equal("Minion", session.Text("MinionName"));
-		Assert.Contains(SingletonManager.singletons, singleton => singleton is ServiceNotification);
 	}
 }

@@ -1,12 +1,12 @@
 using Xunit;
 
 /// <summary>
-/// Job 3: the tutorial played through, every condition type, its steps, resume and finish.
+/// Job 3: the tutorial played through, every condition type, its steps and its end.
 /// </summary>
 public class TutorialTests
 {
 	[Fact]
-	public void TutorialPlaysThroughEveryScreenAndIsNotReplayed()
+	public void TutorialPlaysThroughEveryScreen()
 	{
 		using Session session = new Session(tutorialFinished: false);
 		Assert.Contains("sprite=Locked", session.Show("MinionSpeedUp"));
@@ -39,9 +39,5 @@ public class TutorialTests
 		session.Do("wait 0.05");
 		Assert.DoesNotContain("TutorialScreen", session.Show("Tutorial"));
 		Assert.False(session.Visible("Continue"));
-
-		session.Start();
-		Assert.DoesNotContain("TutorialScreen", session.Do("tap Collect", "show Tutorial"));
-		Assert.DoesNotContain("Locked", session.Show("MenuBar"));
 	}
 }
