@@ -38,7 +38,7 @@ public static class MainScene
 
 	private static void BuildBackground()
 	{
-		GameObject parallax = Object("Parallax");
+		GameObject parallax = Object("Parallax", null, 0, 100);
 		Renderer("Mountains", parallax.transform, null).sprite = Sprite("Mountains", 2000, 1280);
 		Renderer("Clouds", parallax.transform, null).sprite = Sprite("Clouds", 1600, 1280);
 		parallax.AddComponent<ParallaxBackground>();
@@ -67,12 +67,12 @@ public static class MainScene
 			"BuildingTier3Spawn", Object("Tier3Spawn", buildingView.transform, 100, 0).transform,
 			"BuildDustVFX", Effect("BuildDust"), "BuildHammerVFX", Effect("BuildHammer"), "BuildPlankVFX", Effect("BuildPlank"));
 
-		// The capacity view hides its own object; its animator reveals it with its panel.
+		// The capacity view hides its panel, which awakes first; the view's animator shows and hides it.
 		GameObject capacityPanel = Object("CapacityPanel", panel.transform, 0, 200);
 		GameObject capacityView = Object("CapacityView", panel.transform, 0, 200);
-		Animator capacityAnimator = ScaleAnimator(capacityPanel);
-		capacityAnimator.Bind("in", () => capacityView.SetActive(true));
-		capacityAnimator.Bind("out", () => capacityView.SetActive(false));
+		Animator capacityAnimator = capacityView.AddComponent<Animator>();
+		capacityAnimator.Bind("in", () => capacityPanel.SetActive(true));
+		capacityAnimator.Bind("out", () => capacityPanel.SetActive(false));
 		Add<HouseCapacityView>(capacityView, "CapacityLabel", Label("CapacityLabel", capacityPanel.transform), "FillBar", Bar("CapacityBar", capacityPanel.transform, 0, -30),
 			"BuyButton", BuyButton<SpriteButton>("CapacityBuy", capacityPanel.transform, 150, 0), "ShowButton", buildingButton, "PanelParent", capacityPanel, "animator", capacityAnimator);
 

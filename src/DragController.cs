@@ -184,12 +184,12 @@ public class DragController : SceneSingleton<DragController>, IBeginDragHandler,
 
     public void OnEndDrag(PointerEventData data)
     {
+        isDragging = false;
         if (!IsEnabled)
         {
             return;
         }
 
-        isDragging = false;
         if (dragDirection == DragDirection.vertical)
         {
             verticalVelocity = GetAverageDirection().y;
@@ -220,7 +220,7 @@ public class DragController : SceneSingleton<DragController>, IBeginDragHandler,
         // Adds resistance only when pulling past the first or last page, outward from it.
         if ((currentPageNumber == leftMostPage && diffX > 0) || (currentPageNumber == rightMostPage && diffX < 0))
         {
-            float currentOffset = transform.localPosition.x - -(currentPageNumber * cScreenWidth);
+            float currentOffset = Mathf.Abs(transform.localPosition.x - -(currentPageNumber * cScreenWidth));
             // Starts at 20% of normal speed and shrinks further as the overdrag grows; a full
             // screen width of offset gives zero.
             multiplicator = (1 - currentOffset / cScreenWidth) * cHorizontalDragLimitMultiplicator;

@@ -119,7 +119,7 @@ public class House : GameBehavior, ISaveable<HouseModel>, IBuyable
 
     public ResourceType GetResourceType()
     {
-        return ResourceType.BLOOD;
+        return ResourceType;
     }
 
     public bool IsBuyable()

@@ -45,9 +45,9 @@ public class HouseCapacityView : GameBehavior
 
 		Subscribe();
 
-		// The view starts inactive and is only revealed through the animator triggers in Show and
+		// The panel starts inactive and is only revealed through the animator triggers in Show and
 		// Hide.
-		this.gameObject.SetActive(false);
+		PanelParent.SetActive(false);
 	}
 
 	private void Update()

@@ -21,6 +21,10 @@ public class ItemViewInventory : GameBehavior {
 		OpenDetailButton.onTrigger += () => onItemClicked(item, this);
 	}
 
+	void OnDestroy() {
+		Singleton<ItemInventory>.Instance.onItemAddRemove -= OnItemAddRemove;
+	}
+
 	void OnItemAddRemove(Item item, int numberOfItems) {
 		if (this.item == item) {
 			SetNumberOfItems(numberOfItems);

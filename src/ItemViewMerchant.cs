@@ -25,6 +25,10 @@ public class ItemViewMerchant : GameBehavior {
 		this.BuyButton.Initialize(item);
 	}
 
+	void OnDestroy() {
+		Singleton<ItemInventory>.Instance.onItemAddRemove -= OnInventoryItemAddRemove;
+	}
+
 	/// <summary>
 	/// Changes for every item arrive here; only a change to this view's item updates the count.
 	/// </summary>

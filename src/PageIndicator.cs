@@ -36,7 +36,7 @@ public class PageIndicator : GameBehavior {
         for (int i = 0; i < numberOfPages; i++) {
             GameObject indicator = Instantiate(Empty.gameObject, transform);
             indicators.Add(indicator.GetComponent<SpriteRenderer>());
-            indicator.transform.localPosition = new Vector3(indicator.transform.position.x + distToMiddle, 0);
+            indicator.transform.localPosition = new Vector3(indicator.transform.localPosition.x + distToMiddle, 0);
             distToMiddle += cIndicatorSeperation;
         }
     }

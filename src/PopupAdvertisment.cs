@@ -25,14 +25,6 @@ public sealed class PopupAdvertisment : Popup
 
         duration = new TimeSpan(0, 0, DurationInSeconds);
         timer = new Timer(DurationInSeconds);
-    }
-
-    public override void Show()
-    {
-        base.Show();
-        timer.IsActive = true;
-        // Adds a new handler on each Show, so after repeated shows the completion handler runs
-        // several times.
         timer.onCycleComplete += delegate (double a)
         {
             timer.IsActive = false;
@@ -40,6 +32,12 @@ public sealed class PopupAdvertisment : Popup
             timer.CurrentTime = 0d;
             Close();
         };
+    }
+
+    public override void Show()
+    {
+        base.Show();
+        timer.IsActive = true;
     }
 
     private void Update()

@@ -26,8 +26,8 @@ public class PopupCryptSeals : Popup
         this.Seal.sprite = seal.SealColorSprite;
         SealNumber.sprite = seal.NumberSprite;
 
-        // Starts disabled; it is enabled only by a completion change or an already completed,
-        // unclaimed seal.
+        // Starts disabled; it follows completion changes and is enabled at once for an already
+        // completed, unclaimed seal.
         UnlockButton.Enabled = false;
 
         UnlockButton.onTrigger += ClaimReward;
@@ -50,8 +50,7 @@ public class PopupCryptSeals : Popup
 
     private void OnCompleted(bool completed)
     {
-        // Enables regardless of the passed value.
-        UnlockButton.Enabled = true;
+        UnlockButton.Enabled = completed;
     }
 
     private void ClaimReward()

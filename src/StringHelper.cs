@@ -109,6 +109,12 @@ public static class StringHelper
 		zeroIndex = (int)(Math.Log10(input) / 3);//Log should not be 0, so the ranges should be fine
 
 		double zeroRepresentation = input / Math.Pow(10, zeroIndex * 3);
+		// A group that rounds up to 1000 moves on to the next, so 999600 gives "1.00 M", not "1000 K".
+		if (Math.Round(zeroRepresentation) >= 1000)
+		{
+			zeroIndex++;
+			zeroRepresentation /= 1000;
+		}
 
 		string format = "f0";
 		// Values up to 999 are shown as whole numbers; larger ones keep three significant digits.

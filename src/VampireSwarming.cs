@@ -61,13 +61,13 @@ public class VampireSwarming : MonoBehaviour {
             Vector2 start, end;
             //Check if the vampire spawn left or right
             if (UnityEngine.Random.Range(0, 10) % 2 == 1) {
-                start = new Vector2(StartPosition.x, UnityEngine.Random.Range(StartPosition.y, EndPosition.y) + StartPosition.y);
-                end = new Vector2(EndPosition.x, UnityEngine.Random.Range(StartPosition.y, EndPosition.y) + StartPosition.y);
+                start = new Vector2(StartPosition.x, UnityEngine.Random.Range(StartPosition.y, EndPosition.y));
+                end = new Vector2(EndPosition.x, UnityEngine.Random.Range(StartPosition.y, EndPosition.y));
                 //invert the sprite
                 vamp.transform.Rotate(new Vector3(0, 180, 0));
             } else {
-                start = new Vector2(EndPosition.x, UnityEngine.Random.Range(StartPosition.y, EndPosition.y) + StartPosition.y);
-                end = new Vector2(StartPosition.x, UnityEngine.Random.Range(StartPosition.y, EndPosition.y) + StartPosition.y);
+                start = new Vector2(EndPosition.x, UnityEngine.Random.Range(StartPosition.y, EndPosition.y));
+                end = new Vector2(StartPosition.x, UnityEngine.Random.Range(StartPosition.y, EndPosition.y));
             }
             float startScale = UnityEngine.Random.Range(MinScale, MaxScale);
             float endScale = UnityEngine.Random.Range(MinScale, MaxScale);

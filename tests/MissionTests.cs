@@ -47,6 +47,9 @@ public class MissionTests
 		session.Do("tap SealButton1");
 		Assert.Equal("Seal of Blood", session.Text("SealName"));
 		Assert.Equal("500 Blood", session.Text("SealSacrifice"));
+		Session.Inventory.SubtractResource(new Resource(ResourceType.BLOOD, 300));
+		Assert.Contains("SealUnlock sprite=Disabled", session.Show("SealUnlock"));
+		Session.Inventory.AddResource(new Resource(ResourceType.BLOOD, 300));
 
 		session.Do("tap SealUnlock");
 		Assert.Equal(200, Session.Inventory.Blood.Amount);

@@ -68,6 +68,7 @@ public class ScreenTests
 		Assert.Contains("Dot(Clone) sprite=DotEmpty", session.Show("Dot(Clone)#2"));
 		Assert.InRange(Host.Find("Pages").transform.localPosition.x, -1290, -1270);
 		Assert.True(Host.Find("Clouds").transform.localPosition.x < clouds);
+		Assert.Equal(0, Host.Find("Clouds").transform.localPosition.y);
 		session.Do("swipe 300", "swipe 50");
 		Assert.Contains("Dot(Clone) sprite=DotFilled", session.Show("Dot(Clone)#2"));
 	}
