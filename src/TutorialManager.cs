@@ -72,9 +72,9 @@ public class TutorialManager : SceneSingleton<TutorialManager>, ISaveable<Tutori
 			TutorialModel result = new TutorialModel();
 			result.currentScreen = currentScreenNumber;
 			
-			// The array size is fixed at 13 and each step enum value is used as its index, so a
-			// step value of 13 or more would overflow it.
-			bool[] tutorialStepsComplete = new bool[13];
+			// Each step enum value is used as its index, so the array holds one entry for every
+			// step before COUNT.
+			bool[] tutorialStepsComplete = new bool[(int)TutorialStepEnum.COUNT];
 			foreach(var step in tutorialSteps)
 			{
 				tutorialStepsComplete[(int)step.Key] = step.Value.value;
@@ -94,11 +94,11 @@ public class TutorialManager : SceneSingleton<TutorialManager>, ISaveable<Tutori
 			// receive the loaded state.
 			for(int i = 0; i < value.tutorialSteps.Length; i++)
 			{
-				var step = ((TutorialStepEnum)i);
+				var step = (TutorialStepEnum)i;
 				if(!tutorialSteps.ContainsKey(step))
 					{ tutorialSteps.Add(step, new Observable<bool>()); }
 				
-				tutorialSteps[(TutorialStepEnum)i].Initialize(value.tutorialSteps[i]);
+				tutorialSteps[step].Initialize(value.tutorialSteps[i]);
 			}
 		}
 	}
@@ -130,9 +130,9 @@ public class TutorialManager : SceneSingleton<TutorialManager>, ISaveable<Tutori
 			// If the tutorial was already completed or SKIP_TUTORIAL is set,
 			// we need to initialize all observables with true, simply passsing
 			// them through.
-			for(int i = 0; i < 13; i++)
+			for(int i = 0; i < (int)TutorialStepEnum.COUNT; i++)
 			{
-				var step = ((TutorialStepEnum)i);
+				var step = (TutorialStepEnum)i;
 				if(tutorialSteps.ContainsKey(step))
 				{
 					tutorialSteps[step].Initialize(true);
