@@ -161,14 +161,14 @@ public class DragController : SceneSingleton<DragController>, IBeginDragHandler,
         UpdateParallaxBG();
     }
 
-    private void UpdateDragPositions(Vector3 inputCurrentPos)
+    private void UpdateDragPositions(Vector3 dragVector)
     {
         if (dragPositions.Count > cDragQueueLength)
         {
             dragPositions.Dequeue();
         }
 
-        dragPositions.Enqueue(inputCurrentPos);
+        dragPositions.Enqueue(dragVector);
     }
 
     private void DecideDragDirection(Vector3 inputCurrentPos)

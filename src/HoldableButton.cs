@@ -13,7 +13,7 @@ public class HoldableButton : SpriteButton {
 	public event Action onHold = null;
 
 	private float downStartTime = 0f;
-	private float timeSinceLastDownTrigger = 0f;
+	private float lastTriggerTime = 0f;
 	private float holdTickrate = cHoldTickrate;
 
 	/// <summary>
@@ -40,7 +40,7 @@ public class HoldableButton : SpriteButton {
 
 		float holdTime = Time.time - downStartTime;
 		bool heldLongEnough = holdTime >= cMinimumHoldTime;
-        if (this.isPointerDown && heldLongEnough && Time.time - timeSinceLastDownTrigger > holdTickrate) {
+        if (this.isPointerDown && heldLongEnough && Time.time - lastTriggerTime > holdTickrate) {
 			Trigger();
 			if(onHold != null) {
 
@@ -49,7 +49,7 @@ public class HoldableButton : SpriteButton {
 
             UpdateHoldTickrate();
 
-			timeSinceLastDownTrigger = Time.time;
+			lastTriggerTime = Time.time;
 		}
 	}
 

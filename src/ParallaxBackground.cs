@@ -28,9 +28,9 @@ public class ParallaxBackground : GameBehavior
             // Half the excess width, so a fraction of ±1 lines a layer edge up with the screen
             // edge.
             float startOffset = (layer.sprite.bounds.size.x - screenWidth) * 0.5f;
-            var temp = layer.transform.localPosition;
+            var localPosition = layer.transform.localPosition;
             // Only X moves; Y and Z keep their local values.
-            layer.transform.localPosition = new Vector3(-screenFraction * startOffset, temp.y, temp.z);
+            layer.transform.localPosition = new Vector3(-screenFraction * startOffset, localPosition.y, localPosition.z);
         }
     }
 }

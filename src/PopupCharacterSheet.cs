@@ -58,8 +58,8 @@ public sealed class PopupCharacterSheet : Popup
 
     private void UpdateStats()
     {
-        string final1 = string.Empty;
-        string final2 = string.Empty;
+        string statNames = string.Empty;
+        string statValues = string.Empty;
 
         ItemProperties properties = generator.itemSlots.totalProperties;
 
@@ -69,15 +69,15 @@ public sealed class PopupCharacterSheet : Popup
 
         // Labels go in the left column and values in the right, each row started with <br> so the
         // two stay aligned.
-        final1 += $"Number of {generator.Name}s:";
-        final2 += $"{StringHelper.DoubleToIdleFormat(generator.totalProducers)}";
+        statNames += $"Number of {generator.Name}s:";
+        statValues += $"{StringHelper.DoubleToIdleFormat(generator.totalProducers)}";
 
         //per resource production
-        final1 += $"<br>Production per {generator.Name}:";
-        final2 += $"{ColorIfNotZero(properties.ProductionAddition, $"<br>{StringHelper.DoubleToIdleFormat(generator.baseProduction + properties.ProductionAddition)}")}";
+        statNames += $"<br>Production per {generator.Name}:";
+        statValues += $"{ColorIfNotZero(properties.ProductionAddition, $"<br>{StringHelper.DoubleToIdleFormat(generator.baseProduction + properties.ProductionAddition)}")}";
 
         //total resource production
-        final1 += $"<br>Total Production:";
+        statNames += $"<br>Total Production:";
         string productionText = $"<br>{StringHelper.DoubleToIdleFormat(generator.GetProductionRate())}";
         // When there is a multiplier, its colour wins over the additive bonus.
         if (properties.ProductionMultiplicator != 1f)
@@ -88,21 +88,21 @@ public sealed class PopupCharacterSheet : Popup
         {
             productionText = ColorIfNotZero(properties.ProductionAddition, productionText);
         }
-        final2 += productionText;
+        statValues += productionText;
 
         //speed 
-        final1 += $"<br>Speed:";
-        final2 += $"{ColorIfNotOne(properties.SpeedMultiplicator, $"<br>{speedMutliplicator.ToString("F1")}%")}";
+        statNames += $"<br>Speed:";
+        statValues += $"{ColorIfNotOne(properties.SpeedMultiplicator, $"<br>{speedMutliplicator.ToString("F1")}%")}";
 
         //production stick
         string productionDurtion = StringHelper.FormatTimeSpan(MathHelper.SecondsToTimeSpan(generator.productionTimer.CycleLength));
-        final1 += $"<br>Production duration:";
+        statNames += $"<br>Production duration:";
         // Coloured by the speed multiplier as well, since speed is what changes the cycle length.
-        final2 += $"{ColorIfNotOne(properties.SpeedMultiplicator, $"<br>{productionDurtion}")}";
+        statValues += $"{ColorIfNotOne(properties.SpeedMultiplicator, $"<br>{productionDurtion}")}";
 
         //update text
-        StatsLabelLeft.text = final1;
-        StatsLabelRight.text = final2;
+        StatsLabelLeft.text = statNames;
+        StatsLabelRight.text = statValues;
     }
 
     private string ColorIfNotZero(float value, string text)

@@ -151,8 +151,8 @@ public static class StringHelper
 	/// </summary>
 	private static string GetDynamicEnding(int zerosIndex)
 	{
-		int num1 = 97 + zerosIndex % 26;
-		int num2 = 97 + (int)Math.Floor((double)(zerosIndex / 26f));
-		return string.Format(" {0}{1}", (char)num2, (char)num1);
+		int secondLetter = 'a' + zerosIndex % 26;
+		int firstLetter = 'a' + (int)Math.Floor(zerosIndex / 26f);
+		return string.Format(" {0}{1}", (char)firstLetter, (char)secondLetter);
 	}
 }
