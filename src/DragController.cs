@@ -23,7 +23,7 @@ public class DragController : SceneSingleton<DragController>, IBeginDragHandler,
     private static readonly float cMinDistanceToInitializeDragSqr = 20f;
     private static readonly float cMinDragDistanceToSwitchScreen = 100f;
     private static readonly float cScreenWidth = 1280f;
-    private static readonly float cMaxTopPositon = -800f;
+    private static readonly float cMaxTopPosition = -800f;
     private static readonly float cMaxBottomPosition = 50f;
     private static readonly float cSwitchAnimationDuration = 0.3f;
     private static readonly float cHorizontalDragLimitMultiplicator = 0.2f;
@@ -84,7 +84,7 @@ public class DragController : SceneSingleton<DragController>, IBeginDragHandler,
         if (System.Math.Abs(verticalVelocity) > 0f)
         {
             // Friction plus the out-of-bounds limiter, so a fling slows down and stops hard once
-            // past cMaxTopPositon or cMaxBottomPosition.
+            // past cMaxTopPosition or cMaxBottomPosition.
             verticalVelocity *= cVerticalDragSpeedBrake * GetDragLimiterVertical(transform.localPosition.y);
             if (System.Math.Abs(verticalVelocity) < 0.1f)
             {
@@ -96,7 +96,7 @@ public class DragController : SceneSingleton<DragController>, IBeginDragHandler,
         {
             // Without vertical velocity, this eases back to the page's X and into the vertical
             // bounds.
-            Vector3 targetPos = new Vector3(nextPagePositionX, Mathf.Clamp(transform.localPosition.y, cMaxTopPositon, cMaxBottomPosition));
+            Vector3 targetPos = new Vector3(nextPagePositionX, Mathf.Clamp(transform.localPosition.y, cMaxTopPosition, cMaxBottomPosition));
             if ((targetPos - transform.localPosition).sqrMagnitude < 1f)
             {
                 return;
@@ -231,10 +231,10 @@ public class DragController : SceneSingleton<DragController>, IBeginDragHandler,
 
     private float GetVerticalOutOfBounds(float posY)
     {
-        // Positive when above cMaxBottomPosition, negative when below cMaxTopPositon, and 0 in
+        // Positive when above cMaxBottomPosition, negative when below cMaxTopPosition, and 0 in
         // between.
         float bottomDiff = Mathf.Max(0f, -cMaxBottomPosition + posY);
-        float topDiff = -Mathf.Max(0f, cMaxTopPositon - posY);
+        float topDiff = -Mathf.Max(0f, cMaxTopPosition - posY);
         return bottomDiff + topDiff;
     }
 

@@ -38,9 +38,9 @@ public class Item : ScriptableObject, IBuyable
     public Resource GetPrice()
     {
         int purchaseAmount = SceneSingleton<Merchant>.Instance.GetNumberOfItemPurchased(this);
-        double calculatdPrice = PriceIncreaseCalculator.CalculateOverrideBaseValue(purchaseAmount, Price.Amount);
+        double calculatedPrice = PriceIncreaseCalculator.CalculateOverrideBaseValue(purchaseAmount, Price.Amount);
 
-        return new Resource(Price.Type, calculatdPrice);
+        return new Resource(Price.Type, calculatedPrice);
     }
 
     public string GetPropertyDescription()

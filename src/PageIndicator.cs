@@ -10,7 +10,7 @@ public class PageIndicator : GameBehavior {
     private SpriteRenderer Filled;
 
     private int currentPage;
-    private const float cIndicatorSeperation = 35;
+    private const float cIndicatorSeparation = 35;
     private List<SpriteRenderer> indicators = new List<SpriteRenderer>();
 
     /// <summary>
@@ -32,12 +32,12 @@ public class PageIndicator : GameBehavior {
     /// </summary>
     public void Initialize(int numberOfPages) {
         // PURPOSE : Place correct number of indicators
-        float distToMiddle = -((numberOfPages - 1) * 0.5f *cIndicatorSeperation);
+        float distToMiddle = -((numberOfPages - 1) * 0.5f *cIndicatorSeparation);
         for (int i = 0; i < numberOfPages; i++) {
             GameObject indicator = Instantiate(Empty.gameObject, transform);
             indicators.Add(indicator.GetComponent<SpriteRenderer>());
             indicator.transform.localPosition = new Vector3(indicator.transform.localPosition.x + distToMiddle, 0);
-            distToMiddle += cIndicatorSeperation;
+            distToMiddle += cIndicatorSeparation;
         }
     }
 

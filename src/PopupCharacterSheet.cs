@@ -65,7 +65,7 @@ public sealed class PopupCharacterSheet : Popup
 
         // The ratio of base tick rate to current tick rate as a percentage; base 2 and current 1
         // give 200.0%.
-        float speedMutliplicator = generator.generatorLevel.baseTickRate / generator.generatorLevel.tickRate * 100f;
+        float speedMultiplicator = generator.generatorLevel.baseTickRate / generator.generatorLevel.tickRate * 100f;
 
         // Labels go in the left column and values in the right, each row started with <br> so the
         // two stay aligned.
@@ -92,13 +92,13 @@ public sealed class PopupCharacterSheet : Popup
 
         //speed 
         statNames += $"<br>Speed:";
-        statValues += $"{ColorIfNotOne(properties.SpeedMultiplicator, $"<br>{speedMutliplicator.ToString("F1")}%")}";
+        statValues += $"{ColorIfNotOne(properties.SpeedMultiplicator, $"<br>{speedMultiplicator.ToString("F1")}%")}";
 
         //production stick
-        string productionDurtion = StringHelper.FormatTimeSpan(MathHelper.SecondsToTimeSpan(generator.productionTimer.CycleLength));
+        string productionDuration = StringHelper.FormatTimeSpan(MathHelper.SecondsToTimeSpan(generator.productionTimer.CycleLength));
         statNames += $"<br>Production duration:";
         // Coloured by the speed multiplier as well, since speed is what changes the cycle length.
-        statValues += $"{ColorIfNotOne(properties.SpeedMultiplicator, $"<br>{productionDurtion}")}";
+        statValues += $"{ColorIfNotOne(properties.SpeedMultiplicator, $"<br>{productionDuration}")}";
 
         //update text
         StatsLabelLeft.text = statNames;

@@ -24,9 +24,9 @@ public static class SingletonManager
 		// through the DeRegisterSingleton Method, which will modify the
 		// hashset here and cause an Exception
 		HashSet<SingletonBase> singletonBackup = new HashSet<SingletonBase>(singletons);
-		foreach(SingletonBase singelton in singletonBackup)
+		foreach(SingletonBase singleton in singletonBackup)
 		{
-			singelton.Reset();
+			singleton.Reset();
 		}
 		return;
 	}
