@@ -75,8 +75,7 @@ public class ItemGridView : GameBehavior
         // not update the view here.
         if (!itemViews.ContainsKey(item))
         {
-            ItemViewInventory go = Instantiate<ItemViewInventory>(ItemViewPrefab, Container.transform);
-            ItemViewInventory itemView = go.GetComponent<ItemViewInventory>();
+            ItemViewInventory itemView = Instantiate(ItemViewPrefab, Container.transform);
             itemViews[item] = itemView;
             itemView.Initialize(item, numberOfItems);
             itemView.onItemClicked += OnItemClicked;

@@ -33,7 +33,7 @@ public class RequirementGeneratorLevel : Requirement {
 
 	void UpdateProgress() {
 		// Float division avoids truncation: level 3 of 4 gives 0.75, not 0.
-		progress.Assign(Mathf.Min(1, (float)generatorInScene.currentLevel / (float)levelToReach));
+		progress.Assign(Mathf.Min(1, (float)generatorInScene.currentLevel / levelToReach));
 	}
 
 	public override string GetDescription() {

@@ -15,7 +15,7 @@ public class SceneSingleton<T> : GameBehavior
 		{
 			if (instance == null)
 			{
-				instance = ((T)FindObjectOfType(typeof(T)));
+				instance = (T)FindObjectOfType(typeof(T));
 				// Fails the assertion when no object of type T exists in the loaded scene.
 				AssertNotNull(instance, "Error: an instance of " + typeof(T) + " was not found in scene");
 			}

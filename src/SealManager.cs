@@ -104,7 +104,8 @@ public class SealManager : SceneSingleton<SealManager>, ISaveable<SealManagerMod
             LeanTween.delayedCall(3.0f, () => 
             {
                 SceneSingleton<PopupManager>.Instance.ShowPopup<PopupGeneric>().Initialize("Congratulations!", 
-                "You completed the BETA of <br> IDLE VAMPIRE EMPIRE! <br> You resurrected Count \"Victor Graves\" Dracula and took over London. <br> Stay tuned for further updates to conquer the whole World! <br> THANK YOU FOR PLAYING!<br> ");                Singleton<TrackingManager>.Instance.OnGameComplete();
+                "You completed the BETA of <br> IDLE VAMPIRE EMPIRE! <br> You resurrected Count \"Victor Graves\" Dracula and took over London. <br> Stay tuned for further updates to conquer the whole World! <br> THANK YOU FOR PLAYING!<br> ");
+                Singleton<TrackingManager>.Instance.OnGameComplete();
             });
         }
     }

@@ -64,7 +64,7 @@ public class SpriteButton : GameBehavior,
     protected virtual void Awake() {
 		if(TargetSpriteRenderer) {
 			enabledSprite = TargetSpriteRenderer.sprite;
-			float relativeButtonHeight = (base.gameObject.transform.worldToLocalMatrix *
+			float relativeButtonHeight = (transform.worldToLocalMatrix *
 					TargetSpriteRenderer.bounds.size).y;
 			float scaleFactor = relativeButtonHeight / cPressReleaseContentTranslationReferenceHeight;
 			pressReleaseContentTranslationY *= scaleFactor;

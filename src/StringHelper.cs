@@ -102,11 +102,8 @@ public static class StringHelper
 			return "0";
 		}
 
-		string result = string.Empty;
-
-		int zeroIndex = 0;
 		// zeroIndex counts whole thousands groups, so 999 gives 0, 1000 gives 1, and 1e6 gives 2.
-		zeroIndex = (int)(Math.Log10(input) / 3);//Log should not be 0, so the ranges should be fine
+		int zeroIndex = (int)(Math.Log10(input) / 3);//Log should not be 0, so the ranges should be fine
 
 		double zeroRepresentation = input / Math.Pow(10, zeroIndex * 3);
 		// A group that rounds up to 1000 moves on to the next, so 999600 gives "1.00 M", not "1000 K".
@@ -127,7 +124,7 @@ public static class StringHelper
     		}
 		}
 
-		result = zeroRepresentation.ToString(format);
+		string result = zeroRepresentation.ToString(format);
 
 		switch(zeroIndex + 1)
 		{
