@@ -2,8 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 to 9: production, buying producers, unlocking, speeding up, the house and the character
-/// sheet.
+/// Production, buying producers, unlocking, speeding up, the house and the character sheet.
 /// </summary>
 public class GeneratorTests
 {

@@ -5,8 +5,8 @@ using Xunit;
 using static SceneKit;
 
 /// <summary>
-/// The rules of the plain helpers every job rests on, driven directly: Timer, StringHelper's
-/// formats, the increase calculators, EventWrapper's loading queue and Observable.
+/// The rules of the plain helpers, driven directly: Timer, StringHelper's formats, the increase
+/// calculators, EventWrapper's loading queue and Observable.
 /// </summary>
 public class HelperRuleTests
 {

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Jobs 10 to 12: the merchant, the item inventory and the item slots.
+/// The merchant, the item inventory and the item slots.
 /// </summary>
 public class ItemTests
 {

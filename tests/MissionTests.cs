@@ -1,8 +1,8 @@
 using Xunit;
 
 /// <summary>
-/// Jobs 13, 14 and 24: missions with every reward type, the crypt seals, and the messages they
-/// show in the generic popup.
+/// Missions with every reward type, the crypt seals, and the messages they show in the generic
+/// popup.
 /// </summary>
 public class MissionTests
 {

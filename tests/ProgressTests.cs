@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Jobs 15 to 17: boosts, offline earnings and saving.
+/// Boosts, offline earnings and saving.
 /// </summary>
 public class ProgressTests
 {

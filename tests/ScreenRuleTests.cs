@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules of the screen's frame: PopupManager's stack and background (jobs 22 and 23: popups
-/// and the intro popup), DragController's page clamp shown by the page indicator, and
+/// The rules of the screen's frame: PopupManager's stack and background (popups and the intro
+/// popup), DragController's page clamp shown by the page indicator, and
 /// TutorialManager's resume and finished state.
 /// </summary>
 public class ScreenRuleTests

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18 to 21 and 25: options, the beta and debug popups, pages and the swarming vampires.
+/// Options, the beta and debug popups, pages and the swarming vampires.
 /// </summary>
 public class ScreenTests
 {

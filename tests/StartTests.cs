@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2 and 26: the loading screen, a new game and the start-up of every system.
+/// The loading screen, a new game and the start-up of every system.
 /// </summary>
 public class StartTests
 {

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Job 3: the tutorial played through, every condition type, its steps and its end.
+/// The tutorial played through, every condition type, its steps and its end.
 /// </summary>
 public class TutorialTests
 {
