@@ -9,15 +9,15 @@ public class BoostConfiguration : ScriptableObject {
     public float multiplicator;
 
     public override bool Equals(object obj) {
-        BoostConfiguration BC = obj as BoostConfiguration;
-        return BC != null &&
-            hours == BC.hours &&
-            minutes == BC.minutes &&
-            seconds == BC.seconds &&
-            MaxStackableHours == BC.MaxStackableHours &&
-            MaxStackableMinutes == BC.MaxStackableMinutes &&
-            MaxStackableSeconds == BC.MaxStackableSeconds &&
-            multiplicator == BC.multiplicator;
+        BoostConfiguration other = obj as BoostConfiguration;
+        return other != null &&
+            hours == other.hours &&
+            minutes == other.minutes &&
+            seconds == other.seconds &&
+            MaxStackableHours == other.MaxStackableHours &&
+            MaxStackableMinutes == other.MaxStackableMinutes &&
+            MaxStackableSeconds == other.MaxStackableSeconds &&
+            multiplicator == other.multiplicator;
     }
     public override int GetHashCode() {
         int hashCode = 878291966;

@@ -25,7 +25,7 @@ public sealed class PopupAdvertisment : Popup
 
         duration = new TimeSpan(0, 0, DurationInSeconds);
         timer = new Timer(DurationInSeconds);
-        timer.onCycleComplete += delegate (double a)
+        timer.onCycleComplete += delegate (double restTime)
         {
             timer.IsActive = false;
             // Reset so the next show counts from full duration.
